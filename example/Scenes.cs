@@ -91,10 +91,11 @@ public static class Scenes
     {
         dynamic player = (object)Object.FindObjectOfType<PlayerController>() ?? Object.FindObjectOfType<ZallanorPlayerController>();
         string health = player == null ? "" : $" | health {player.currentHealth:0.##}, bar {player.healthBar.slider.value:0.##} of {player.healthBar.slider.maxValue}, at {player.transform.position}";
+        GameObject[] scene = Active();
         return $"{SceneManager.activeSceneName} | timeScale {Time.timeScale}{health}"
-            + $" | shown: {Names(Active().Where(o => o.GetComponent<CanvasGroup>()?.alpha == 1))}"
-            + $" | tomatoes {Active().Count(o => o.CompareTag("tomato"))}, chickens {Active().Count(o => o.CompareTag("chiken"))}, splats {Active().Count(o => o.name == "TomatoSplat")}"
-            + $" | playing: {Names(Active().Where(o => o.GetComponent<AudioSource>()?.isPlaying == true))}";
+            + $" | shown: {Names(scene.Where(o => o.GetComponent<CanvasGroup>()?.alpha == 1))}"
+            + $" | tomatoes {scene.Count(o => o.CompareTag("tomato"))}, chickens {scene.Count(o => o.CompareTag("chiken"))}, splats {scene.Count(o => o.name == "TomatoSplat")}"
+            + $" | playing: {Names(scene.Where(o => o.GetComponent<AudioSource>()?.isPlaying == true))}";
     }
 
     private static GameObject[] Active() => SceneManager.objects.Where(o => o.activeSelf).ToArray();
