@@ -50,7 +50,7 @@ public class InputManager : MonoBehaviour
     void Update()
     {
         // Pause/unpause process
-        if (Input.GetKeyUp(KeyCode.Escape))
+        if (Input.GetKeyUp(KeyCode.Escape) && !introMenu.interactable)
         {
             // Update still runs at timeScale 0, so Escape can also resume.
             if (!isPaused)

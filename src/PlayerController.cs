@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Player that fills the meter: it starts at 650 of 1000 and drains every frame.
+/// Player that fills the meter: it starts at 650 of 1000 and drains while time runs.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
@@ -39,9 +39,9 @@ public class PlayerController : MonoBehaviour
 
         Movement();
 
-        // At 60 fps this drains 9 per second, so from 650 with no catches the meter empties in
-        // about 72 seconds.
-        TakeDamage(0.15f);
+        // Drains 9 per second of scaled time, 0.15 a frame at 60 fps, so from 650 with no catches
+        // the meter empties in about 72 seconds; nothing drains while timeScale is 0.
+        TakeDamage(9f * Time.deltaTime);
 
     }
 
@@ -49,14 +49,14 @@ public class PlayerController : MonoBehaviour
 
     public void TakeDamage(float damage)
     {
-        currentHealth -= damage;
+        currentHealth = Mathf.Clamp(currentHealth - damage, 0, maxHealth);
         healthBar.SetHealth(currentHealth);
 
     }
 
     public void Laugh(float fun)
     {
-        currentHealth += fun;
+        currentHealth = Mathf.Clamp(currentHealth + fun, 0, maxHealth);
         healthBar.SetHealth(currentHealth);
 
 

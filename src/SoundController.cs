@@ -56,6 +56,7 @@ public class SoundController : MonoBehaviour
                 {
                     volume = 0.01f;
                 }
+                musicSlider.value = volume;
                 musicAudio.volume = volume;
                 break;
             case 2:
@@ -63,6 +64,7 @@ public class SoundController : MonoBehaviour
                 {
                     volume = 0.01f;
                 }
+                soundSlider.value = volume;
                 soundAudio.volume = volume;
                 break;
         }

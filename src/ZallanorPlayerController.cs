@@ -22,8 +22,8 @@ public class ZallanorPlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Drains per frame, not per second: at 60 fps this is 6 per second.
-        TakeDamage(0.1f);
+        // Drains 6 per second of scaled time, 0.1 a frame at 60 fps.
+        TakeDamage(6f * Time.deltaTime);
 
         // Clamping runs before this frame's move, so the player can sit past a bound by one step
         // until the next Update.
@@ -34,7 +34,7 @@ public class ZallanorPlayerController : MonoBehaviour
 
     public void TakeDamage(float damage)
     {
-        currentHealth -= damage;
+        currentHealth = Mathf.Clamp(currentHealth - damage, 0, maxHealth);
         healthBar.SetHealth(currentHealth);
 
     }
@@ -43,7 +43,7 @@ public class ZallanorPlayerController : MonoBehaviour
 
     public void Laugh(float fun)
     {
-        currentHealth += fun;
+        currentHealth = Mathf.Clamp(currentHealth + fun, 0, maxHealth);
         healthBar.SetHealth(currentHealth);
         
 

@@ -72,6 +72,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Log10(float f) => MathF.Log10(f);
+
+        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     }
 
     public static class Random

@@ -185,11 +185,11 @@ public class GameTests
         PlayerController player = Load<PlayerController>("MainGame");
         Assert.Equal((649.85f, 649.85f, 1000f), (player.currentHealth, player.healthBar.slider.value, player.healthBar.slider.maxValue));
         Touch(Object.FindObjectOfType<Spawner>().tomatoes, new Vector3(0.5f, 1, 0.3f));
-        Assert.Equal(650 - 0.3f + 35, player.currentHealth, 3);
+        Assert.Equal(650 - 0.15f + 35, player.currentHealth, 3);
         Assert.Equal("(0.50, 0.02, 0.30)", Named("TomatoSplat").transform.position.ToString());
         Assert.True(player.tomatoSound.isPlaying);
         Touch(Object.FindObjectOfType<ChikenSpawn>().chiken, new Vector3(0, 1, 0.5f));
-        Assert.Equal(650 - 0.45f + 35 - 150, player.healthBar.slider.value, 3);
+        Assert.Equal(650 - 0.15f + 35 - 150, player.healthBar.slider.value, 3);
         Object.FindObjectOfType<InputManager>().CloseIntroMenu();
         Input.axes["Horizontal"] = 1;
         Frames(60);
